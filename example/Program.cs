@@ -109,11 +109,11 @@ public static class Game
 		return placeholder;
 	}
 
-	/// <summary>A platform 10 m wide whose collider is a little lower than its sprite.</summary>
+	/// <summary>A platform wider than the view's lead, whose collider is a little lower than its sprite.</summary>
 	static GameObject Platform()
 	{
-		GameObject platform = Sprite("Platform", 0, 0, 10, 2, LayerMask.NameToLayer("Ground"));
-		platform.AddComponent<BoxCollider2D>().size = new Vector2(10, 1.8f);
+		GameObject platform = Sprite("Platform", 0, 0, 24, 2, LayerMask.NameToLayer("Ground"));
+		platform.AddComponent<BoxCollider2D>().size = new Vector2(24, 1.8f);
 		platform.AddComponent<ClearObject>();
 		return platform;
 	}
