@@ -2,6 +2,7 @@
 // would hold it, runs 60 frames a second of game time and feeds the player's input, read from standard
 // input one command a line. Textures, clips and the skin are blank placeholders.
 using System;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 
@@ -20,6 +21,8 @@ public static class Game
 	/// <summary>An 800x480 screen, and the first scene loaded, as Unity loads a game's first scene, then its first frame.</summary>
 	public static void Start()
 	{
+		// Numbers read and printed the same way whatever LANG says.
+		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		Screen.width = 800;
 		Screen.height = 480;
 		Engine.scenes["Game"] = Build;
