@@ -106,7 +106,8 @@ namespace UnityEngine
 
 		internal static void Step(float dt)
 		{
-			List<Collider2D> solids = Colliders().Where(c => !c.isTrigger).ToList();
+			List<Collider2D> colliders = Colliders().ToList();
+			List<Collider2D> solids = colliders.Where(c => !c.isTrigger).ToList();
 			foreach (Rigidbody2D body in Engine.Live<Rigidbody2D>())
 			{
 				body.velocity += (body.force / body.mass + gravity) * dt;
@@ -132,7 +133,6 @@ namespace UnityEngine
 			}
 
 			// A collider disabled while it touches a trigger leaves without an exit message.
-			List<Collider2D> colliders = Colliders().ToList();
 			var now = new List<Tuple<Collider2D, Collider2D>>();
 			foreach (Collider2D a in colliders.Where(c => c.body != null))
 			{
