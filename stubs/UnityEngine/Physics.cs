@@ -136,7 +136,7 @@ namespace UnityEngine
 			var now = new List<Tuple<Collider2D, Collider2D>>();
 			foreach (Collider2D a in colliders.Where(c => c.body != null))
 			{
-				foreach (Collider2D b in colliders.Where(c => c.isTrigger && c.body != a.body && Meet(a, c) && a.bounds.Overlaps(c.bounds)))
+				foreach (Collider2D b in colliders.Where(c => c.isTrigger && a.bounds.Overlaps(c.bounds) && Meet(a, c) && c.body != a.body))
 				{
 					now.Add(Tuple.Create(a, b));
 				}
