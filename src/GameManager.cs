@@ -173,8 +173,8 @@ public class GameManager : MonoBehaviour
 	private void CreateSaws()
 	{
 		float newSawPositionX = lastSawInfo.position.x + sawsSpawnLength;
-		// Half of the batch end x. Example: last saw at 30 gives an end of 50 and a trigger at 25.
-		sawsSpanwPoint = newSawPositionX * 0.5f;
+		// Half way through the batch. Example: last saw at 30 gives an end of 50 and a trigger at 40.
+		sawsSpanwPoint = newSawPositionX - sawsSpawnLength * 0.5f;
 
 		// Keeps spawning until the last saw is past the end, so a batch may overshoot it by one
 		// group.

@@ -112,7 +112,7 @@ public class PlayTests
 			Assert.All(platforms.Skip(1).Zip(platforms, (b, a) => b - a), gap => Assert.Equal(24, gap, 3));
 			Assert.True(platforms.Last() + 12 > Camera.main.ViewportToWorldPoint(new Vector3(1, 1, 10)).x);
 			Vector3[] saws = Saws();
-			Assert.True(saws.Last().x > Play.Pig.position.x + 20);
+			Assert.InRange(saws.Last().x - Play.Pig.position.x, 10, 46);
 			for (int i = 0; i < saws.Length; i++)
 			{
 				int first = i;
