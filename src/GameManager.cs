@@ -20,7 +20,7 @@ public class GameManager : MonoBehaviour
 	private float highSawY;
 	private float sawsSpawnLength = 20;
 	private float lastSawPosition;
-	private float sawsSpanwPoint;
+	private float sawsSpawnPoint;
 	
 	private float minSawsSeparation = 2.5f;
 	private float lowToHighVariation = 0.3f;
@@ -69,29 +69,29 @@ public class GameManager : MonoBehaviour
 		
 		
 		//primera plataforma
-		Renderer platformTexture = lastPlatform.renderer;
-		BoxCollider2D myBoxCollider = lastPlatform.GetComponent<BoxCollider2D>();	
+		Renderer platformRenderer = lastPlatform.renderer;
+		BoxCollider2D platformCollider = lastPlatform.GetComponent<BoxCollider2D>();	
 		Vector3 position = lastPlatform.position;
 
-		platformHalfWidth = platformTexture.bounds.extents.x;
-		float platformHalfHeight = platformTexture.bounds.extents.y;
+		platformHalfWidth = platformRenderer.bounds.extents.x;
+		float platformHalfHeight = platformRenderer.bounds.extents.y;
 		
-		position.y = platformYPosition = bottomY + platformTexture.bounds.extents.y;
+		position.y = platformYPosition = bottomY + platformHalfHeight;
 		// The first platform's left edge starts offset metres right of the screen's left edge,
 		// matching the camera lead.
 		position.x = minPosition + platformHalfWidth + FollowerCamera.offset;
 		lastPlatform.position = position;
 		
-		float playerBoxColliderHalfHeight = myBoxCollider.size.y * 0.5f;
+		float platformColliderHalfHeight = platformCollider.size.y * 0.5f;
 		Vector2 playerPosition = player.position;
 		// Uses the platform's collider, not its sprite, so the player lands on the collision
 		// surface.
-		playerPosition.y = lastPlatform.position.y + playerBoxColliderHalfHeight + player.collider2D.bounds.size.y * 0.5f;
+		playerPosition.y = lastPlatform.position.y + platformColliderHalfHeight + player.collider2D.bounds.size.y * 0.5f;
 		player.position = playerPosition;
 		
 		// The part of the platform sprite above its collider is used as the saw height, so low
 		// saws sit just below the platform's top edge.
-		float sawSpriteHeight = platformTexture.bounds.size.y - myBoxCollider.size.y;
+		float sawSpriteHeight = platformRenderer.bounds.size.y - platformCollider.size.y;
 		lowSawY = lastPlatform.position.y + platformHalfHeight - sawSpriteHeight;
 		highSawY = lowSawY + 0.75f;
 		
@@ -141,7 +141,7 @@ public class GameManager : MonoBehaviour
 			}
 			
 			// New saws are spawned once the player passes this point, ahead of the last batch.
-			if (player.position.x >= sawsSpanwPoint)
+			if (player.position.x >= sawsSpawnPoint)
 			{
 				CreateSaws();
 			}
@@ -174,7 +174,7 @@ public class GameManager : MonoBehaviour
 	{
 		float newSawPositionX = lastSawInfo.position.x + sawsSpawnLength;
 		// Half way through the batch. Example: last saw at 30 gives an end of 50 and a trigger at 40.
-		sawsSpanwPoint = newSawPositionX - sawsSpawnLength * 0.5f;
+		sawsSpawnPoint = newSawPositionX - sawsSpawnLength * 0.5f;
 
 		// Keeps spawning until the last saw is past the end, so a batch may overshoot it by one
 		// group.
