@@ -11,7 +11,7 @@ public class PigController : MonoBehaviour {
 	private float jumpForce = 250f;			// The length of the initial jump.
 	private float extraJumpForce = 400f;	// The length of the jump when long-pressing.
 	private float yForce;
-	private int groundLayer;
+	private int groundLayerMask;
 	private Animator animator;
 	public AudioClip jumpSound;
 	private float decelerationSpeed = 0.5f;
@@ -22,7 +22,7 @@ public class PigController : MonoBehaviour {
 		groundCheck = transform.Find("GroundCheck");
 		// Linecast takes a layer mask rather than a layer index, so the Ground layer index is
 		// shifted into its bit.
-		groundLayer = 1 << LayerMask.NameToLayer("Ground");
+		groundLayerMask = 1 << LayerMask.NameToLayer("Ground");
 		animator = GetComponent<Animator>();
 	}
 	
@@ -67,7 +67,7 @@ public class PigController : MonoBehaviour {
 		get {
 			// True when the segment from the pig's origin to the GroundCheck child touches
 			// anything on the Ground layer.
-			return Physics2D.Linecast(cachedTransform.position, groundCheck.position, groundLayer);
+			return Physics2D.Linecast(cachedTransform.position, groundCheck.position, groundLayerMask);
 		}
 	} // End isGrounded.
 	
