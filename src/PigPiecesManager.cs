@@ -26,7 +26,7 @@ public class PigPiecesManager : MonoBehaviour {
 				// While the pig is inside a saw trigger, every attached piece whose position lies
 				// on a saw collider is cut. bodyPieces returns a new list, so cutting during the
 				// loop does not disturb it.
-				if ((bool)Physics2D.OverlapPoint(piece.position, sawsLayerMask)) {
+				if (Physics2D.OverlapPoint(piece.position, sawsLayerMask)) {
 					CutPiece(piece);
 				}
 			}
@@ -51,13 +51,13 @@ public class PigPiecesManager : MonoBehaviour {
 	// Creates a bloody torrent that comes out of a given piece in a given direction.
 	private void CreateBloodyTorrent(Transform piece, Vector2 direction) {
 		// Instantiate the prefab.
-		GameObject b = Instantiate(bloodTorrentPrefab, piece.position, Quaternion.LookRotation(direction)) as GameObject;
+		GameObject bloodTorrent = Instantiate(bloodTorrentPrefab, piece.position, Quaternion.LookRotation(direction)) as GameObject;
 		
 		// Set the particle system to render in the background.
-		Renderer renderer = b.renderer;
+		Renderer renderer = bloodTorrent.renderer;
 		renderer.sortingLayerName = "Default";
 		renderer.sortingOrder = 1;
-		b.transform.parent = piece;
+		bloodTorrent.transform.parent = piece;
 	} // End CreateBloodyTorrent.
 	
 	// All of the pieces still attached to the pig.
@@ -115,7 +115,7 @@ public class PigPiecesManager : MonoBehaviour {
 		for (int i = 0; i < systems.Length; i++) {
 			// Turning looping off lets the particles already emitted play out instead of vanishing
 			// at once.
-			systems[i].GetComponent<ParticleSystem>().loop = false;
+			systems[i].loop = false;
 		}
 	} // End DisableBloodyTorrents.
 	
