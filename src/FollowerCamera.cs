@@ -22,7 +22,7 @@ public class FollowerCamera : MonoBehaviour
 		{
 			// The camera stays offset metres ahead of the player so more of the course ahead is
 			// visible.
-			float xPosition = (player.position.x) + offset;
+			float xPosition = player.position.x + offset;
 			// Y is pinned to zero, so the camera never follows jumps.
 			cachedTransform.position = new Vector3(xPosition, 0, zDistance);			
 		}

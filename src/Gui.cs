@@ -344,7 +344,6 @@ public class Gui : MonoBehaviour {
 		float i = 0;
 		float goalY = -metersArea.height;
 		float startY = metersArea.y;
-		metersArea.y = startY;
 
 		while (i <= 1)
 		{
